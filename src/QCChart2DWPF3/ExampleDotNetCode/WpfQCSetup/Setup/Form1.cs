@@ -249,7 +249,7 @@ public static bool debugMode = false;
 
 	        int count = size;
 	        byte[] data = new byte[size];
-          string tmppath = this.InstallRootDir + Path.GetDirectoryName(theEntry.Name);
+          string tmppath = this.InstallRootDir + Path.GetDirectoryName(theEntry.Name).Replace('/', '\\');
 
           isValid = false;
 
@@ -347,6 +347,15 @@ public static bool debugMode = false;
           }
           catch(IOException)
           {
+          }
+          catch(ZipException e)
+          {
+            if(e.Message.Equals("Invalid password"))
+            {
+              passwordFailure = true;
+              done = false;
+            }
+            continue;
           }
       }
         }
@@ -504,6 +513,15 @@ public static bool debugMode = false;
             }
             catch(IOException)
             {
+            }
+            catch(ZipException e)
+            {
+              if(e.Message.Equals("Invalid password"))
+              {
+                passwordFailure = true;
+                done = false;
+              }
+              continue;
             }
   			}
         }
