@@ -144,6 +144,26 @@ namespace Setup.Tests
     }
 
     [Fact]
+    public void UninstallInAFreshStartRemovesTheProductUnderTheTypedRoot()
+    {
+      string root = MakeArchive();
+      Click(root, "InstallButton").Dispose();
+      using(Form1 form = Click(root, "button1"))
+      {
+        Assert.Equal("Done!", Status(form));
+      }
+      foreach(string file in Others)
+      {
+        Assert.False(File.Exists(Path.Combine(root, file)), file);
+      }
+      foreach(string file in Libraries)
+      {
+        Assert.False(File.Exists(Path.Combine(root, file)), file);
+      }
+      Assert.Equal("UnInstalled", ProductKey().GetValue("Install Status"));
+    }
+
+    [Fact]
     public void ArchiveWithAnotherPasswordFails()
     {
       Environment.CurrentDirectory = NewFolder();

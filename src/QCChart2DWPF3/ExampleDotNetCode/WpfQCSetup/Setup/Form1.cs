@@ -1116,6 +1116,7 @@ public static bool debugMode = false;
 
     private void button1_Click(object sender, System.EventArgs e)
     {
+      SetRootDir();
       currentFile = "Deleting files.";
 
       if(Directory.Exists(this.InstallRootDir 
@@ -1246,6 +1247,7 @@ public static bool debugMode = false;
       string tmpstr = "UnInstalled";
       SetValue(regkey,"Install Status",tmpstr);
       currentFile = "Done!";
+      DisplayStatus(currentFile);
     }
 
     private void label6_Click(object sender, System.EventArgs e)
