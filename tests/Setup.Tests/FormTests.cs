@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Windows.Forms;
+using ICSharpCode.SharpZipLib.Zip;
 using Microsoft.Win32;
 using Setup;
 using Xunit;
@@ -46,6 +49,37 @@ namespace Setup.Tests
           Assert.False(Find<CheckBox>(form, box).Enabled, box);
         }
       }
+    }
+
+    [Fact]
+    public void ExitEndsTheProgram()
+    {
+      Form1 form = new Form1();
+      form.Show();
+      Find<Button>(form, "QuitButton").PerformClick();
+      Assert.False(form.Visible);
+    }
+
+    [Fact]
+    public void ZipFiles2NamesEntriesFromIxneRelDownAndLeavesOutVtiCnf()
+    {
+      string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+      foreach(string file in new string[] { "IxneRel/readme.txt", "IxneRel/DotNet/lib/a.dll", "IxneRel/DotNet/_vti_cnf/a.dll" })
+      {
+        Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(folder, file)));
+        File.WriteAllText(Path.Combine(folder, file), file);
+      }
+      string archive = Path.Combine(folder, "QCWPFArchiveR3.dat");
+      Form1.ZipFiles2(Path.Combine(folder, "IxneRel"), archive, 6);
+      List<string> names = new List<string>();
+      using(ZipFile zip = new ZipFile(archive))
+      {
+        foreach(ZipEntry entry in zip)
+        {
+          names.Add(entry.Name);
+        }
+      }
+      Assert.Equal(new string[] { "IxneRel/readme.txt", "IxneRel/DotNet/lib/a.dll" }, names);
     }
 
     [Fact]

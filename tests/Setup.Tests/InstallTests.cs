@@ -164,13 +164,33 @@ namespace Setup.Tests
     }
 
     [Fact]
+    public void SourceCodeEditionExtractsOnlyTheLibrarySources()
+    {
+      string root = MakeArchive();
+      using(Form1 form = Click(root, "button1"))
+      {
+        form.SourceCodeReadZipFile("QCWPFArchiveR3.dat");
+        Assert.Equal("Done!", Status(form));
+      }
+      foreach(string file in Libraries)
+      {
+        Assert.True(File.Exists(Path.Combine(root, file)), file);
+      }
+      Assert.True(File.Exists(Path.Combine(root, Others[4])));
+      for(int i = 0; i < 4; i++)
+      {
+        Assert.False(File.Exists(Path.Combine(root, Others[i])), Others[i]);
+      }
+    }
+
+    [Fact]
     public void ArchiveWithAnotherPasswordFails()
     {
       Environment.CurrentDirectory = NewFolder();
       using(ZipOutputStream s = new ZipOutputStream(File.Create("QCWPFArchiveR3.dat")))
       {
         s.Password = "another";
-        s.PutNextEntry(new ZipEntry("IxneRel/readme.txt"));
+        s.PutNextEntry(new ZipEntry("IxneRel/DotNet/lib/QCChart2DWPF3.xml"));
         byte[] data = Encoding.ASCII.GetBytes("readme");
         s.Write(data, 0, data.Length);
       }
@@ -178,6 +198,11 @@ namespace Setup.Tests
       {
         Assert.Equal("Password Failure!", Status(form));
         Assert.True(form.Visible);
+      }
+      using(Form1 form = Click(NewFolder(), "button1"))
+      {
+        form.SourceCodeReadZipFile("QCWPFArchiveR3.dat");
+        Assert.Equal("Password Failure!", Status(form));
       }
     }
   }
