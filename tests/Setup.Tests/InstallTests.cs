@@ -58,7 +58,15 @@ namespace Setup.Tests
       File.WriteAllText(path, file);
     }
 
-    internal static Form1 Click(string root, string button, params string[] ticked)
+    static void AssertInstalled(string root, bool installed, params string[] files)
+    {
+      foreach(string file in files)
+      {
+        Assert.True(File.Exists(Path.Combine(root, file)) == installed, file);
+      }
+    }
+
+    static Form1 Click(string root, string button, params string[] ticked)
     {
       Form1 form = new Form1();
       form.Show();
@@ -75,12 +83,12 @@ namespace Setup.Tests
       return form;
     }
 
-    internal static string Status(Form1 form)
+    static string Status(Form1 form)
     {
       return FormTests.Find<Label>(form, "CurrentUnzipFile").Text;
     }
 
-    internal static RegistryKey ProductKey()
+    static RegistryKey ProductKey()
     {
       return Registry.LocalMachine.CreateSubKey(@"Software\IxneRel\QCSPCChart\WPF");
     }
@@ -94,14 +102,8 @@ namespace Setup.Tests
       {
         Assert.Equal("Done!", Status(form));
       }
-      foreach(string file in Others)
-      {
-        Assert.True(File.Exists(Path.Combine(root, file)), file);
-      }
-      foreach(string file in Libraries)
-      {
-        Assert.True(File.Exists(Path.Combine(root, file)), file);
-      }
+      AssertInstalled(root, true, Others);
+      AssertInstalled(root, true, Libraries);
       Assert.False(Directory.Exists(Path.Combine(root, "IxneRel/DotNet/QCRTGraph")));
 
       string dll = Path.Combine(root, Dll);
@@ -133,14 +135,8 @@ namespace Setup.Tests
     {
       string root = MakeArchive();
       Click(root, "InstallButton", "LibrariesCheckBox").Dispose();
-      foreach(string file in Libraries)
-      {
-        Assert.True(File.Exists(Path.Combine(root, file)), file);
-      }
-      foreach(string file in Others)
-      {
-        Assert.False(File.Exists(Path.Combine(root, file)), file);
-      }
+      AssertInstalled(root, true, Libraries);
+      AssertInstalled(root, false, Others);
     }
 
     [Fact]
@@ -152,14 +148,8 @@ namespace Setup.Tests
       {
         Assert.Equal("Done!", Status(form));
       }
-      foreach(string file in Others)
-      {
-        Assert.False(File.Exists(Path.Combine(root, file)), file);
-      }
-      foreach(string file in Libraries)
-      {
-        Assert.False(File.Exists(Path.Combine(root, file)), file);
-      }
+      AssertInstalled(root, false, Others);
+      AssertInstalled(root, false, Libraries);
       Assert.Equal("UnInstalled", ProductKey().GetValue("Install Status"));
     }
 
@@ -172,15 +162,9 @@ namespace Setup.Tests
         form.SourceCodeReadZipFile("QCWPFArchiveR3.dat");
         Assert.Equal("Done!", Status(form));
       }
-      foreach(string file in Libraries)
-      {
-        Assert.True(File.Exists(Path.Combine(root, file)), file);
-      }
-      Assert.True(File.Exists(Path.Combine(root, Others[4])));
-      for(int i = 0; i < 4; i++)
-      {
-        Assert.False(File.Exists(Path.Combine(root, Others[i])), Others[i]);
-      }
+      AssertInstalled(root, true, Libraries);
+      AssertInstalled(root, true, Others[4]);
+      AssertInstalled(root, false, Others[0], Others[1], Others[2], Others[3]);
     }
 
     [Fact]
