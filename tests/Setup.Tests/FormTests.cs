@@ -63,11 +63,10 @@ namespace Setup.Tests
     [Fact]
     public void ZipFiles2NamesEntriesFromIxneRelDownAndLeavesOutVtiCnf()
     {
-      string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+      string folder = InstallTests.NewFolder();
       foreach(string file in new string[] { "IxneRel/readme.txt", "IxneRel/DotNet/lib/a.dll", "IxneRel/DotNet/_vti_cnf/a.dll" })
       {
-        Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(folder, file)));
-        File.WriteAllText(Path.Combine(folder, file), file);
+        InstallTests.Write(folder, file);
       }
       string archive = Path.Combine(folder, "QCWPFArchiveR3.dat");
       Form1.ZipFiles2(Path.Combine(folder, "IxneRel"), archive, 6);

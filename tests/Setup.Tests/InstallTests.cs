@@ -25,7 +25,7 @@ namespace Setup.Tests
     };
     const long XorMask = 1357111317192329;
 
-    static string NewFolder()
+    internal static string NewFolder()
     {
       string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
       Directory.CreateDirectory(folder);
@@ -51,7 +51,7 @@ namespace Setup.Tests
       return NewFolder();
     }
 
-    static void Write(string root, string file)
+    internal static void Write(string root, string file)
     {
       string path = Path.Combine(root, file);
       Directory.CreateDirectory(Path.GetDirectoryName(path));
