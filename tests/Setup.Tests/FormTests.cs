@@ -91,6 +91,19 @@ namespace Setup.Tests
       job.runme();
       Assert.Equal("IxneRel\\DotNet\\lib\\QCChart2DWPF3.dll", job.outputLabel.Text);
       Assert.Equal("Done", job.currentfile);
+
+      Control.CheckForIllegalCrossThreadCalls = true;
+      job.outputLabel.CreateControl();
+      job.currentfile = "IxneRel\\DotNet\\docs";
+      Exception error = null;
+      System.Threading.Thread thread = new System.Threading.Thread(() => { try { job.runme(); } catch(Exception e) { error = e; } });
+      thread.Start();
+      while(thread.IsAlive)
+      {
+        Application.DoEvents();
+      }
+      Assert.Null(error);
+      Assert.Equal("IxneRel\\DotNet\\docs", job.outputLabel.Text);
     }
 
     [Fact]

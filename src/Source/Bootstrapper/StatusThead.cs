@@ -11,6 +11,11 @@ namespace Setup
             for (int i = 0; i < repetitions; i++)
             {
                 System.Threading.Thread.Sleep(1000);
+                if (outputLabel.InvokeRequired)
+                {
+                    outputLabel.Invoke(new MethodInvoker(delegate { outputLabel.Text = currentfile; outputLabel.Invalidate(); }));
+                    continue;
+                }
                 outputLabel.Text = currentfile;
                 outputLabel.Invalidate();
             }
