@@ -168,6 +168,20 @@ namespace Setup.Tests
     }
 
     [Fact]
+    public void AFileThatCannotBeWrittenShowsWriteFailure()
+    {
+      string root = MakeArchive();
+      Write(root, Libraries[1]);
+      using(new FileStream(Path.Combine(root, Libraries[1]), FileMode.Open, FileAccess.Read, FileShare.None))
+      using(Form1 form = Click(root, "InstallButton"))
+      {
+        Assert.Equal("Write Failure!", Status(form));
+        form.SourceCodeReadZipFile("QCWPFArchiveR3.dat");
+        Assert.Equal("Write Failure!", Status(form));
+      }
+    }
+
+    [Fact]
     public void ArchiveWithAnotherPasswordFails()
     {
       Environment.CurrentDirectory = NewFolder();

@@ -218,6 +218,7 @@ public static bool debugMode = false;
 
         bool isValid;
         bool done = true;
+        bool writeFailure = false;
 
         s.Password = this.zipPassword;
 
@@ -347,6 +348,7 @@ public static bool debugMode = false;
           }
           catch(IOException)
           {
+            writeFailure = true;
           }
           catch(ZipException e)
           {
@@ -363,6 +365,10 @@ public static bool debugMode = false;
         if(passwordFailure == true)
         {
           currentFile = "Password Failure!";
+        }
+        else if(writeFailure == true)
+        {
+          currentFile = "Write Failure!";
         }
         else
         {
@@ -390,6 +396,7 @@ public static bool debugMode = false;
 
         bool isValid = true;
         bool done = true;
+        bool writeFailure = false;
 
         currentFile = "Searching...";
         DisplayStatus(currentFile);
@@ -513,6 +520,7 @@ public static bool debugMode = false;
             }
             catch(IOException)
             {
+              writeFailure = true;
             }
             catch(ZipException e)
             {
@@ -530,6 +538,10 @@ public static bool debugMode = false;
         if(passwordFailure == true)
         {
           currentFile = "Password Failure!";
+        }
+        else if(writeFailure == true)
+        {
+          currentFile = "Write Failure!";
         }
         else
         {
