@@ -1022,7 +1022,7 @@ public static bool debugMode = false;
       if(File.Exists(fulldllpath))
       {
         string ver = System.Diagnostics.FileVersionInfo.GetVersionInfo(fulldllpath).FileVersion;
-        tmpstr = ver.ToString();
+        tmpstr = ver;
         SetValue(regkey,"Version",tmpstr);
       }
       tmpstr = encryptedDate.ToString();
