@@ -216,13 +216,13 @@ public static bool debugMode = false;
 
         ZipInputStream s = new ZipInputStream(File.OpenRead(sourcefile));
 
-        bool isValid;
-        bool done = true;
+        bool skipEntry;
+        bool reading = true;
         bool writeFailure = false;
 
         s.Password = this.zipPassword;
 
-        while(done)
+        while(reading)
         {
         //get the next item to unzip
 
@@ -236,14 +236,14 @@ public static bool debugMode = false;
             if(e.Message.Equals("Invalid password"))
             {
               passwordFailure = true;
-              done = false;
+              reading = false;
             }
             continue;
           }
 
           if(theEntry == null)
           {
-            done = false;
+            reading = false;
             continue;
           }
 
@@ -252,7 +252,7 @@ public static bool debugMode = false;
 	        byte[] data = new byte[size];
           string tmppath = this.InstallRootDir + Path.GetDirectoryName(theEntry.Name).Replace('/', '\\');
 
-          isValid = false;
+          skipEntry = false;
 
           if(productCode == QCChart2DProduct)
           {
@@ -288,26 +288,26 @@ public static bool debugMode = false;
             if((LibrariesCheckBox.Checked == false) 
               && (tmppath.IndexOf(@"\DotNet\lib") >= 0))
             {
-              isValid = true;
+              skipEntry = true;
             }
             if((DocsCheckBox.Checked == false) 
               && (tmppath.IndexOf(@"\DotNet\docs") >= 0))
             {
-              isValid = true;
+              skipEntry = true;
             }
             if((CSExamplesCheckBox.Checked == false) 
               && (tmppath.IndexOf(@"\Visual CSharp") >= 0))
             {
-              isValid = true;
+              skipEntry = true;
             }
             if((VBExamplesCheckBox.Checked == false) 
               && (tmppath.IndexOf(@"\Visual Basic") >= 0))
             {
-              isValid = true;
+              skipEntry = true;
             }
           }
 
-          if(isValid == false)
+          if(skipEntry == false)
           {
         //Create directory if it does not exist
           if(Directory.Exists(tmppath) == false)
@@ -355,7 +355,7 @@ public static bool debugMode = false;
             if(e.Message.Equals("Invalid password"))
             {
               passwordFailure = true;
-              done = false;
+              reading = false;
             }
             continue;
           }
@@ -394,15 +394,15 @@ public static bool debugMode = false;
         ZipInputStream s = new ZipInputStream(File.OpenRead(sourcefile));
         s.Password = this.zipPassword;
 
-        bool isValid = true;
-        bool done = true;
+        bool skipEntry = true;
+        bool reading = true;
         bool writeFailure = false;
 
         currentFile = "Searching...";
         DisplayStatus(currentFile);
 
 
-        while(done)
+        while(reading)
         {
         //get the next item to unzip
 
@@ -417,20 +417,20 @@ public static bool debugMode = false;
             if(e.Message.Equals("Invalid password"))
             {
               passwordFailure = true;
-              done = false;
+              reading = false;
             }
             continue;
           }
           if(theEntry == null)
           {
-            done = false;
+            reading = false;
             continue;
           }
 
 	      int count = size;
 	      byte[] data = new byte[size];
           string tmppath = this.InstallRootDir + Path.GetDirectoryName(theEntry.Name);
-          isValid = true;
+          skipEntry = true;
 
           if(productCode == QCChart2DProduct)
           {
@@ -462,23 +462,23 @@ public static bool debugMode = false;
           }
           if(theEntry.Name.IndexOf("QCChart2DWPF3") >= 0)
           {
-            isValid = false;
+            skipEntry = false;
           }
           if(theEntry.Name.IndexOf("QCChart2DWPF3") >= 0)
           {
-            isValid = false;
+            skipEntry = false;
           }
 
           if((productCode == QCRTGraphProduct) && (theEntry.Name.IndexOf("QCRTGraphWPF3") >= 0))
           {
-            isValid = false;
+            skipEntry = false;
           }
           if((productCode == QCSPCChartProduct) && (theEntry.Name.IndexOf("QCSPCChartWPF3") >= 0))
           {
-            isValid = false;
+            skipEntry = false;
           }
 
-          if(isValid == false)
+          if(skipEntry == false)
           {
             //Create directory if it does not exist
             if(Directory.Exists(tmppath) == false)
@@ -527,7 +527,7 @@ public static bool debugMode = false;
               if(e.Message.Equals("Invalid password"))
               {
                 passwordFailure = true;
-                done = false;
+                reading = false;
               }
               continue;
             }
