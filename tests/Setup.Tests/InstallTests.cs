@@ -144,7 +144,7 @@ namespace Setup.Tests
     {
       string root = MakeArchive();
       Click(root, "InstallButton").Dispose();
-      using(Form1 form = Click(root, "button1"))
+      using(Form1 form = Click(root, "UninstallButton"))
       {
         Assert.Equal("Done!", Status(form));
       }
@@ -157,7 +157,7 @@ namespace Setup.Tests
     public void SourceCodeEditionExtractsOnlyTheLibrarySources()
     {
       string root = MakeArchive();
-      using(Form1 form = Click(root, "button1"))
+      using(Form1 form = Click(root, "UninstallButton"))
       {
         form.SourceCodeReadZipFile("QCWPFArchiveR3.dat");
         Assert.Equal("Done!", Status(form));
@@ -197,7 +197,7 @@ namespace Setup.Tests
         Assert.Equal("Password Failure!", Status(form));
         Assert.True(form.Visible);
       }
-      using(Form1 form = Click(NewFolder(), "button1"))
+      using(Form1 form = Click(NewFolder(), "UninstallButton"))
       {
         form.SourceCodeReadZipFile("QCWPFArchiveR3.dat");
         Assert.Equal("Password Failure!", Status(form));

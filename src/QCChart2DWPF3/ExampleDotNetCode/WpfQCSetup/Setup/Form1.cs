@@ -83,7 +83,7 @@ public static bool debugMode = false;
     private System.Windows.Forms.RadioButton FullInstallRadioButton;
     private System.Windows.Forms.CheckBox DocsCheckBox;
     private System.Windows.Forms.CheckBox LibrariesCheckBox;
-    private System.Windows.Forms.Button button1;
+    private System.Windows.Forms.Button UninstallButton;
     private Thread thread;
     private StatusThead myJob;
     private String zipPassword = "qn5";
@@ -607,7 +607,7 @@ public static bool debugMode = false;
       this.label7 = new System.Windows.Forms.Label();
       this.RootDirTextBox = new System.Windows.Forms.TextBox();
       this.pictureBox1 = new System.Windows.Forms.PictureBox();
-      this.button1 = new System.Windows.Forms.Button();
+      this.UninstallButton = new System.Windows.Forms.Button();
       this.groupBox1.SuspendLayout();
       ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).BeginInit();
       this.SuspendLayout();
@@ -812,24 +812,24 @@ public static bool debugMode = false;
       this.pictureBox1.TabIndex = 15;
       this.pictureBox1.TabStop = false;
       //
-      // button1
+      // UninstallButton
       //
-      this.button1.BackColor = System.Drawing.SystemColors.Control;
-      this.button1.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
-      this.button1.Location = new System.Drawing.Point(304, 544);
-      this.button1.Name = "button1";
-      this.button1.Size = new System.Drawing.Size(88, 32);
-      this.button1.TabIndex = 16;
-      this.button1.Text = "Uninstall";
-      this.button1.UseVisualStyleBackColor = false;
-      this.button1.Click += new System.EventHandler(this.button1_Click);
+      this.UninstallButton.BackColor = System.Drawing.SystemColors.Control;
+      this.UninstallButton.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
+      this.UninstallButton.Location = new System.Drawing.Point(304, 544);
+      this.UninstallButton.Name = "UninstallButton";
+      this.UninstallButton.Size = new System.Drawing.Size(88, 32);
+      this.UninstallButton.TabIndex = 16;
+      this.UninstallButton.Text = "Uninstall";
+      this.UninstallButton.UseVisualStyleBackColor = false;
+      this.UninstallButton.Click += new System.EventHandler(this.UninstallButton_Click);
       //
       // Form1
       //
       this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
       this.BackColor = System.Drawing.SystemColors.ControlLight;
       this.ClientSize = new System.Drawing.Size(528, 581);
-      this.Controls.Add(this.button1);
+      this.Controls.Add(this.UninstallButton);
       this.Controls.Add(this.pictureBox1);
       this.Controls.Add(this.RootDirTextBox);
       this.Controls.Add(this.label7);
@@ -1126,7 +1126,7 @@ public static bool debugMode = false;
       return rk;
     } 
 
-    private void button1_Click(object sender, System.EventArgs e)
+    private void UninstallButton_Click(object sender, System.EventArgs e)
     {
       SetRootDir();
       currentFile = "Deleting files.";
