@@ -25,7 +25,7 @@ namespace Setup
     private bool passwordFailure = false;
     private bool previousTrialInstall = false;
     public const string FileRevision = "3.0.0.1";
-    private int productCode = 3;  // 3 for SPC, 2 for RTGraph, 1 for Chart
+    private int productCode = QCSPCChartProduct;  // 3 for SPC, 2 for RTGraph, 1 for Chart
     private int licenseMode = 0; // 0 for trial, 1 for developer, 2 for source code
     public const int TrialMode = 0;
     public const int DeveloperMode = 1;
