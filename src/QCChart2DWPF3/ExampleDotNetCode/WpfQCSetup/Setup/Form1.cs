@@ -151,19 +151,18 @@ public static bool debugMode = false;
     }
 
 
-    public static void ZipFiles2(string FileToZip, string ZippedFile, int CompressionLevel)
+    public static void ZipFiles2(string DirectoryToZip, string ZippedFile, int CompressionLevel)
     {
        //  Depending on the directory this could be very large and would require more attention
        //  in a commercial package.
 
-      string[] filenames = Directory.GetFiles(FileToZip);
-      Crc32 crc = new Crc32();
+      string[] filenames = Directory.GetFiles(DirectoryToZip);
       
       ZipOutputStream s = new ZipOutputStream(File.Create(ZippedFile));
       
     
       s.SetLevel(CompressionLevel);
-      ProcessDirectory(s, FileToZip);
+      ProcessDirectory(s, DirectoryToZip);
       
       s.Finish();
       s.Close();
