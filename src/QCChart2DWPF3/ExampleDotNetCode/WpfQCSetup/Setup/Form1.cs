@@ -1021,8 +1021,7 @@ public static bool debugMode = false;
       if(File.Exists(fulldllpath))
       {
         string ver = System.Diagnostics.FileVersionInfo.GetVersionInfo(fulldllpath).FileVersion;
-        tmpstr = ver;
-        SetValue(regkey,"Version",tmpstr);
+        SetValue(regkey,"Version",ver);
       }
       tmpstr = encryptedDate.ToString();
       SetValue(regkey,"ED1",tmpstr);
@@ -1255,8 +1254,7 @@ public static bool debugMode = false;
       }
 
       RegistryKey regkey = GetKey("Software",regkeys[productCode]);
-      string tmpstr = "UnInstalled";
-      SetValue(regkey,"Install Status",tmpstr);
+      SetValue(regkey,"Install Status","UnInstalled");
       currentFile = "Done!";
       DisplayStatus(currentFile);
     }
